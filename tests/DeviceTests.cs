@@ -108,6 +108,9 @@ namespace Norvavan.Tests
                 form.ReadComponentsText();
                 form.fs.yaz(MainForm.host);
                 Assert.Equal(0, form.fs.warningcode);
+                form.fs.şifre = "5";
+                form.fs.yaz(MainForm.host);
+                Assert.Equal(family == "CON5" ? 2 : 1, form.fs.warningcode);
 
                 Fonksiyonlar fresh = new Fonksiyonlar();
                 Read(fresh, address, "0");

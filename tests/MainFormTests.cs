@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Resources;
 using Norvavan.Con2_5;
 using Norvavan.Tools;
 using Xunit;
@@ -26,6 +30,23 @@ namespace Norvavan.Tests
             {
                 lang.SetLanguage(0);
             }
+        }
+
+        [Fact]
+        public void EveryKeyHasItsOwnTextInEachLanguage()
+        {
+            ResourceManager rm = Language.getInstance().RM;
+            string[] keys = Keys(rm, CultureInfo.InvariantCulture);
+            Assert.Contains("ipControlTextboxInfo0", keys);
+            foreach (string name in new[] { "en", "ru", "es" })
+            {
+                Assert.Equal(keys, Keys(rm, new CultureInfo(name)));
+            }
+        }
+
+        private static string[] Keys(ResourceManager rm, CultureInfo culture)
+        {
+            return rm.GetResourceSet(culture, true, false).Cast<DictionaryEntry>().Select(e => (string)e.Key).OrderBy(k => k).ToArray();
         }
 
         [Fact]
