@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Norvavan.Con2_5;
 using Stubs;
 using Xunit;
@@ -121,6 +124,38 @@ namespace Norvavan.Tests
                 Assert.Equal(mac, fresh.mac);
                 Assert.Equal(family == "CON5" ? "10.0.0.7" : "0.0.0.0", fresh.con5ip[2]);
                 Assert.Equal(family == "CON5" ? "6000" : "0", fresh.con5port[2]);
+            }
+        }
+
+        [Fact]
+        public void ADeviceThatNeverRepliesGivesMinus1AfterTheTimeout()
+        {
+            TcpListener silent = new TcpListener(IPAddress.Parse("127.0.0.3"), ConDeviceStub.Port);
+            silent.Start();
+            try
+            {
+                using (MainForm form = new MainForm())
+                {
+                    Fonksiyonlar fs = form.fs;
+                    using (StartStandIn("CON5", "127.0.0.1"))
+                    {
+                        Read(fs, "127.0.0.1", "0");
+                    }
+                    form.FillComponentsText();
+                    form.ReadComponentsText();
+                    fs.timeout = 300;
+                    Action[] jobs = { () => Read(fs, "127.0.0.3", "0"), () => fs.yaz("127.0.0.3"), () => fs.ChangePassword("127.0.0.3", "5") };
+                    foreach (Action job in jobs)
+                    {
+                        fs.warningcode = 0;
+                        Assert.True(Task.Run(job).Wait(5000));
+                        Assert.Equal(-1, fs.warningcode);
+                    }
+                }
+            }
+            finally
+            {
+                silent.Stop();
             }
         }
 

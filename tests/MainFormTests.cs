@@ -1,7 +1,10 @@
 using System.Collections;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
+using System.Windows.Forms;
+using Norvavan.Components;
 using Norvavan.Con2_5;
 using Norvavan.Tools;
 using Xunit;
@@ -82,7 +85,7 @@ namespace Norvavan.Tests
                 Assert.Equal("10.1.0.1", form.ipcGateway.Text);
                 Assert.Equal("10.1.0.2", form.ipcPdns.Text);
                 Assert.Equal("10.1.0.3", form.ipcSdns.Text);
-                Assert.Equal("A-1B-2C-3D-4E-5F", form.mcMac.Text);
+                Assert.Equal("0A-1B-2C-3D-4E-5F", form.mcMac.Text);
                 Assert.Equal("BIOS 1.2", form.txtBios.Text);
                 Assert.True(form.cbFlag.Checked);
                 Assert.Equal(7, form.nudBaudrate.Value);
@@ -100,6 +103,52 @@ namespace Norvavan.Tests
                 Assert.True(form.gbCon5.Enabled);
                 form.enablecon5list(false);
                 Assert.False(form.gbCon5.Enabled);
+            }
+        }
+
+        [Fact]
+        public void OctetsOutsideTheLimitsTakeTheNearerLimit()
+        {
+            using (IPControlTextBox ipc = new IPControlTextBox { OctetValueMIN = 10, OctetValueMAX = 200 })
+            using (MacControlTextBox mac = new MacControlTextBox { OctetValueMIN = 0x10, OctetValueMAX = 0xC0 })
+            {
+                ipc.Text = "5.20.30.250";
+                Assert.Equal("10.20.30.200", ipc.Text);
+                mac.Text = "0A-1B-2C-3D-4E-FF";
+                Assert.Equal("10-1B-2C-3D-4E-C0", mac.Text);
+            }
+        }
+
+        /// <summary>
+        /// Hands a typed key to the octets' KeyPress handler, as Windows raises it (Mono raises no
+        /// KeyPress for Backspace), and reports whether focus moved on to the next box.
+        /// </summary>
+        private static bool KeyMovesFocus(Control box, string octetText, char key)
+        {
+            Control octet = (Control)box.GetType().GetField("mtbO1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            Control next = (Control)box.GetType().GetField("mtbO2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            octet.Text = octetText;
+            octet.Focus();
+            Application.DoEvents();
+            box.GetType().GetMethod("OnKeyPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { octet, new KeyPressEventArgs(key) });
+            Application.DoEvents();
+            return next.Focused;
+        }
+
+        [Fact]
+        public void BackspaceStaysInTheOctetAndALastDigitMovesOn()
+        {
+            using (Form form = new Form())
+            {
+                IPControlTextBox ipc = new IPControlTextBox();
+                MacControlTextBox mac = new MacControlTextBox { Top = 40 };
+                form.Controls.Add(ipc);
+                form.Controls.Add(mac);
+                form.Show();
+                Assert.False(KeyMovesFocus(ipc, "12", '\b'));
+                Assert.True(KeyMovesFocus(ipc, "12", '3'));
+                Assert.False(KeyMovesFocus(mac, "A", '\b'));
+                Assert.True(KeyMovesFocus(mac, "A", 'B'));
             }
         }
     }

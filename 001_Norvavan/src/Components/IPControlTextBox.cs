@@ -119,7 +119,8 @@ namespace Norvavan.Components
 
             // We'll draw a border around the control ourselves because we remove it with BorderStyle in our case (since we have the borders around the Octets).
             if (BorderStyle == BorderStyle.None)
-                e.Graphics.DrawRectangle(new Pen(BorderColor, 2), 0, 0, this.Bounds.Width, this.Bounds.Height);
+                using (Pen pen = new Pen(BorderColor, 2))
+                    e.Graphics.DrawRectangle(pen, 0, 0, this.Bounds.Width, this.Bounds.Height);
         }
 
         #region OnTextChanged
@@ -206,7 +207,7 @@ namespace Norvavan.Components
 
             if (temp == int.MinValue || (temp < OctetValueMIN || temp > OctetValueMAX))
             {
-                txt.Text = 255.ToString();
+                txt.Text = (temp < OctetValueMIN ? OctetValueMIN : OctetValueMAX).ToString();
             }
 
         }
@@ -230,7 +231,7 @@ namespace Norvavan.Components
         private void OnKeyPressed(object sender, KeyPressEventArgs e)
         {
             MaskedTextBox current = sender as MaskedTextBox;
-            if ((e.KeyChar == '.' || e.KeyChar == ' ' /* space bar */ || current.Text.Length == 2))
+            if ((e.KeyChar == '.' || e.KeyChar == ' ' /* space bar */ || (current.Text.Length == 2 && e.KeyChar != '\b')))
             {
                 if (!current.Equals(mtbO4))
                     (current.Tag as MaskedTextBox).Focus();

@@ -236,8 +236,8 @@ namespace Norvavan.Components
     /// </summary>
     public string Mac
     {
-      // Octets are formatted with {0:X}, which drops leading zeros and uppercases, so "0a", "1B",
-      // ... gives "A-1B-...". If any octet is empty or not hex, int.Parse throws and each raw
+      // Octets are formatted with {0:X2}, two uppercase digits each, so "a", "1B", ... gives
+      // "0A-1B-...". If any octet is empty or not hex, int.Parse throws and each raw
       // octet is left-padded to two chars instead. The result therefore always has six
       // dash-separated parts, which Valid() relies on.
       get
@@ -245,7 +245,7 @@ namespace Norvavan.Components
         string s = null;
         try
         {
-          s = String.Format("{0:X}-{1:X}-{2:X}-{3:X}-{4:X}-{5:X}",
+          s = String.Format("{0:X2}-{1:X2}-{2:X2}-{3:X2}-{4:X2}-{5:X2}",
               int.Parse(mtbO1.Text, NumberStyles.AllowHexSpecifier),
               int.Parse(mtbO2.Text, NumberStyles.AllowHexSpecifier),
               int.Parse(mtbO3.Text, NumberStyles.AllowHexSpecifier),
@@ -427,8 +427,9 @@ namespace Norvavan.Components
 
       MaskedTextBox mtb = (MaskedTextBox)sender;
       // A blank octet is left as it is, so the user can clear a box. Anything else must parse as
-      // hex within OctetValueMIN..OctetValueMAX or it is replaced by "FF"; "G1", for example,
-      // becomes "FF". Assigning "FF" raises this handler again, which then accepts 255.
+      // hex or it is replaced by "FF"; "G1", for example, becomes "FF". A hex value outside
+      // OctetValueMIN..OctetValueMAX is replaced by the nearer limit. Assigning raises this
+      // handler again, which then accepts the value.
       if (mtb.Text == null || mtb.Text.Trim().Length == 0) return;
 
       // Determine expected NumberFormatInfo type based on style flags.
@@ -451,7 +452,7 @@ namespace Norvavan.Components
         mtb.Text = "FF";
       else
         if (val < OctetValueMIN || val > OctetValueMAX)
-        mtb.Text = "FF";
+        mtb.Text = (val < OctetValueMIN ? OctetValueMIN : OctetValueMAX).ToString("X2");
     }
 
     /// <summary>
@@ -478,11 +479,11 @@ namespace Norvavan.Components
     private void OnKeyPressed(object sender, KeyPressEventArgs e)
     {
       // KeyPress fires before the character is inserted, so Length == 1 means this key is the
-      // octet's second char. A '-', a space or a second char moves focus through Tag, except from
-      // mtbO6.
+      // octet's second char. A '-', a space or a second char (not Backspace) moves focus through
+      // Tag, except from mtbO6.
       MaskedTextBox mtb = (MaskedTextBox)sender;
 
-      if (e.KeyChar == '-' || e.KeyChar == ' ' || mtb.Text.Length == 1)
+      if (e.KeyChar == '-' || e.KeyChar == ' ' || (mtb.Text.Length == 1 && e.KeyChar != '\b'))
       {
         if (!mtb.Equals(mtbO6))
           (mtb.Tag as MaskedTextBox).Focus();

@@ -46,7 +46,7 @@ namespace Norvavan.Con2_5
             istemci.ReceiveTimeout = timeout;
             istemci.SendTimeout = timeout;
             try { if (!istemci.Connected) { istemci.Connect(host, port); } }
-            catch (Exception) { warningcode = -3; return; }
+            catch (Exception) { istemci.Close(); warningcode = -3; return; }
             strm = istemci.GetStream();
             try
             {
@@ -59,7 +59,7 @@ namespace Norvavan.Con2_5
                 strm.Write(gonder, 0, uzunluk);
                 byte[] oku = new byte[istemci.ReceiveBufferSize];
                 System.Threading.Thread.Sleep(50);
-                while (!(strm.DataAvailable)) ;
+                if (!istemci.Client.Poll(timeout * 1000, SelectMode.SelectRead)) { warningcode = -1; return; }//Cihaz zaman aşımında yanıt vermezse
                 strm.Read(oku, 0, istemci.ReceiveBufferSize);
                 System.Threading.Thread.Sleep(200);
                 if (oku[0] == 190)
@@ -368,13 +368,13 @@ namespace Norvavan.Con2_5
             istemci = new TcpClient();
             istemci.ReceiveTimeout = timeout;
             istemci.SendTimeout = timeout;
-            try { if (!istemci.Connected) { istemci.Connect(host, port); } } catch (Exception) { MessageBox.Show("Cihazla haberleşmede sorun var. Program sonlandırılacak.", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand); Application.Exit(); return; }
+            try { if (!istemci.Connected) { istemci.Connect(host, port); } } catch (Exception) { istemci.Close(); MessageBox.Show("Cihazla haberleşmede sorun var. Program sonlandırılacak.", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand); Application.Exit(); return; }
             strm = istemci.GetStream();
             try
             {
                 strm.Write(gonder, 0, gonder.Length);
 
-                while (!(strm.DataAvailable)) ;
+                if (!istemci.Client.Poll(timeout * 1000, SelectMode.SelectRead)) { warningcode = -1; return; }//Cihaz zaman aşımında yanıt vermezse
 
                 strm.Read(oku, 0, oku.Length);
 
@@ -433,13 +433,13 @@ namespace Norvavan.Con2_5
             istemci = new TcpClient();
             istemci.ReceiveTimeout = timeout;
             istemci.SendTimeout = timeout;
-            try { if (!istemci.Connected) { istemci.Connect(host, port); } } catch (Exception) { MessageBox.Show("Cihazla haberleşmede sorun var. Program sonlandırılacak.", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand); Application.Exit(); return; }
+            try { if (!istemci.Connected) { istemci.Connect(host, port); } } catch (Exception) { istemci.Close(); MessageBox.Show("Cihazla haberleşmede sorun var. Program sonlandırılacak.", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Hand); Application.Exit(); return; }
             strm = istemci.GetStream();
             try
             {
                 strm.Write(gonder, 0, gonder.Length);
 
-                while (!(strm.DataAvailable)) ;
+                if (!istemci.Client.Poll(timeout * 1000, SelectMode.SelectRead)) { warningcode = -1; return; }//Cihaz zaman aşımında yanıt vermezse
 
                 strm.Read(oku, 0, oku.Length);
 
