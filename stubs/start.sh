@@ -34,7 +34,7 @@ cleanup() {
 }
 trap cleanup EXIT
 
-app=001_Norvavan/bin/Debug/net48/Norvavan.exe
+app=Norvavan/bin/Debug/net48/Norvavan.exe
 if [ -n "${DISPLAY:-}" ]; then
   ip netns exec "$pc" mono "$app"
 else
