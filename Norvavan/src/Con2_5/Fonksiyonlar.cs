@@ -36,10 +36,10 @@ namespace Norvavan.Con2_5
         public string[] gonipadd = new string[5]; public string[] gonportadd = new string[5];
         public void oku(string host)
         {
-            byte[] a = BitConverter.GetBytes(Convert.ToInt32(şifre));
+            byte[] passwordbyte = BitConverter.GetBytes(Convert.ToInt32(şifre));
             byte[] gonder = new byte[90];
             gonder[0] = 190; gonder[1] = 11;
-            gonder[2] = a[0]; gonder[3] = a[1]; gonder[4] = a[2]; gonder[5] = a[3];
+            gonder[2] = passwordbyte[0]; gonder[3] = passwordbyte[1]; gonder[4] = passwordbyte[2]; gonder[5] = passwordbyte[3];
             int port = 9760;
 
             istemci = new TcpClient();
@@ -108,9 +108,7 @@ namespace Norvavan.Con2_5
                     flag = false;
                 }
 
-                System.Text.StringBuilder s = new System.Text.StringBuilder();
-                s.Append(oku[43].ToString("X2") + "-" + oku[44].ToString("X2") + "-" + oku[45].ToString("X2") + "-" + oku[46].ToString("X2") + "-" + oku[47].ToString("X2") + "-" + oku[48].ToString("X2"));
-                mac = s.ToString();
+                mac = oku[43].ToString("X2") + "-" + oku[44].ToString("X2") + "-" + oku[45].ToString("X2") + "-" + oku[46].ToString("X2") + "-" + oku[47].ToString("X2") + "-" + oku[48].ToString("X2");
                 if (oku[49] > 0 && oku[49] < 12) //bu değerler 1,2,3,4,5,6,7,8,9,10,11 aralığında olmalı 
                 {
                     baudrate = oku[49];
@@ -122,11 +120,10 @@ namespace Norvavan.Con2_5
                 veriBiti = Convert.ToString(oku[50]);
                 Pbit = oku[51];
                 Sbit = Convert.ToString(oku[52]);
-                int temp_port = oku[53] * 256 + oku[54];
-                this.port = Convert.ToString(temp_port);
+                this.port = Convert.ToString(oku[53] * 256 + oku[54]);
                 targetAccessStartTimeOut = oku[55];
                 targetCommunicationTimeOut = oku[56];
-                targetTimeInterval = ((int)oku[57]) * 256 + oku[58];
+                targetTimeInterval = oku[57] * 256 + oku[58];
 
                 bTargetConfAccessEnable = Convert.ToBoolean(oku[59]);
 
@@ -134,19 +131,19 @@ namespace Norvavan.Con2_5
                 con5port = new string[5];
 
                 con5ip[0] = Convert.ToString(oku[60]) + "." + Convert.ToString(oku[61]) + "." + Convert.ToString(oku[62]) + "." + Convert.ToString(oku[63]);
-                con5port[0] = Convert.ToString(((int)oku[64]) * 256 + oku[65]);
+                con5port[0] = Convert.ToString(oku[64] * 256 + oku[65]);
 
                 con5ip[1] = Convert.ToString(oku[66]) + "." + Convert.ToString(oku[67]) + "." + Convert.ToString(oku[68]) + "." + Convert.ToString(oku[69]);
-                con5port[1] = Convert.ToString(((int)oku[70]) * 256 + oku[71]);
+                con5port[1] = Convert.ToString(oku[70] * 256 + oku[71]);
 
                 con5ip[2] = Convert.ToString(oku[72]) + "." + Convert.ToString(oku[73]) + "." + Convert.ToString(oku[74]) + "." + Convert.ToString(oku[75]);
-                con5port[2] = Convert.ToString(((int)oku[76]) * 256 + oku[77]);
+                con5port[2] = Convert.ToString(oku[76] * 256 + oku[77]);
 
                 con5ip[3] = Convert.ToString(oku[78]) + "." + Convert.ToString(oku[79]) + "." + Convert.ToString(oku[80]) + "." + Convert.ToString(oku[81]);
-                con5port[3] = Convert.ToString(((int)oku[82]) * 256 + oku[83]);
+                con5port[3] = Convert.ToString(oku[82] * 256 + oku[83]);
 
                 con5ip[4] = Convert.ToString(oku[84]) + "." + Convert.ToString(oku[85]) + "." + Convert.ToString(oku[86]) + "." + Convert.ToString(oku[87]);
-                con5port[4] = Convert.ToString(((int)oku[88]) * 256 + oku[89]);
+                con5port[4] = Convert.ToString(oku[88] * 256 + oku[89]);
                 istemci.Close();
             }
             catch (Exception)
@@ -169,12 +166,12 @@ namespace Norvavan.Con2_5
         public void yaz(string host)
         {
             int port = 9760;
-            byte[] yazbyte3 = BitConverter.GetBytes(Convert.ToInt32(şifre));
+            byte[] passwordbyte = BitConverter.GetBytes(Convert.ToInt32(şifre));
             byte[] gonder = new byte[uzunluk];
             byte[] oku = new byte[uzunluk];
             gonder[0] = 190;
             gonder[1] = 22;
-            gonder[2] = yazbyte3[0]; gonder[3] = yazbyte3[1]; gonder[4] = yazbyte3[2]; gonder[5] = yazbyte3[3];
+            gonder[2] = passwordbyte[0]; gonder[3] = passwordbyte[1]; gonder[4] = passwordbyte[2]; gonder[5] = passwordbyte[3];
             string[] ipv4 = ip.Split('.');
             byte[] ips = new byte[4];
             int j = 0;
@@ -237,14 +234,13 @@ namespace Norvavan.Con2_5
                 }
             }
 
-            string byteEditText = bios;
-            byte[] temp = System.Text.Encoding.Default.GetBytes(byteEditText);
+            byte[] biosbyte = System.Text.Encoding.Default.GetBytes(bios);
             int x = 0;
             for (int i = 26; i < 42; i++)
             {
-                if (x < byteEditText.Length)
+                if (x < bios.Length)
                 {
-                    gonder[i] = temp[x];
+                    gonder[i] = biosbyte[x];
                     x++;
                 }
                 else
@@ -260,19 +256,18 @@ namespace Norvavan.Con2_5
             {
                 gonder[42] = 0;
             }
-            string[] maskv3 = mac.Split('-');
+            string[] macoctets = mac.Split('-');
             int c = 0;
             for (int i = 43; i < 49; i++)
             {
-                gonder[i] = Convert.ToByte(maskv3[c], 16);
+                gonder[i] = Convert.ToByte(macoctets[c], 16);
                 c++;
             }
             gonder[49] = baudrate;
             gonder[50] = Convert.ToByte(veriBiti);
             gonder[51] = Pbit;
             gonder[52] = Convert.ToByte(Sbit);
-            byte[] x2 = new byte[2];
-            x2 = BitConverter.GetBytes(Convert.ToUInt16(this.port));
+            byte[] x2 = BitConverter.GetBytes(Convert.ToUInt16(this.port));
             gonder[53] = x2[1];
             gonder[54] = x2[0];
             if (uzunluk == 90)
@@ -383,10 +378,10 @@ namespace Norvavan.Con2_5
                     if (oku[1] == 22)
                     {
 
-                        byte[] z = new byte[2];
-                        z[0] = 100;
-                        z[1] = 22;
-                        try { strm.Write(z, 0, z.Length); } catch (Exception) { warningcode = -2; return; }
+                        byte[] ack = new byte[2];
+                        ack[0] = 100;
+                        ack[1] = 22;
+                        try { strm.Write(ack, 0, ack.Length); } catch (Exception) { warningcode = -2; return; }
                         warningcode = 0;
                     }
                     else if (oku[1] == 99)//paket hatalı ise
