@@ -113,7 +113,7 @@ namespace Common.ConDevices
                 ConDevice device = new ConDevice();
 
                 // The firmware field is null-padded, so padding is trimmed at both ends.
-                device.BIOS = Encoding.UTF8.GetString(data, 0, (15)).TrimEnd('\0').TrimStart('\0');
+                device.BIOS = Encoding.UTF8.GetString(data, 0, 15).TrimEnd('\0').TrimStart('\0');
                 // Bytes 0A 1B 2C 3D 4E 5F become "0A-1B-2C-3D-4E-5F".
                 device.MAC  = data[15].ToString("X2") + "-" + data[16].ToString("X2") + "-" + data[17].ToString("X2") + "-" + data[18].ToString("X2") + "-" + data[19].ToString("X2") + "-" + data[20].ToString("X2");
                 device.IP = Convert.ToString(data[21]) + "." + Convert.ToString(data[22]) + "." + Convert.ToString(data[23]) + "." + Convert.ToString(data[24]);

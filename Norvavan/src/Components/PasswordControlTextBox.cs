@@ -127,9 +127,9 @@ namespace Norvavan.Components
         ///
         private void txtboxPassword_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Chars 48 to 57 are '0' to '9' and 8 is backspace. KeyPress is raised before
-            // TextChanged, so this decides whether the coming change is kept.
-            if ((e.KeyChar > (char)47 && e.KeyChar < (char)58) || e.KeyChar == (char)8)
+            // Digits and backspace are allowed. KeyPress is raised before TextChanged, so this
+            // decides whether the coming change is kept.
+            if ((e.KeyChar >= '0' && e.KeyChar <= '9') || e.KeyChar == '\b')
             {
                 flag = true;
                 return;
@@ -160,7 +160,7 @@ namespace Norvavan.Components
                 // cleared. The field keeps at most 2147483647.
                 try
                 {
-                    if (Convert.ToInt32(txtboxPassword.Text) > (int)Int32.MaxValue)
+                    if (Convert.ToInt32(txtboxPassword.Text) > Int32.MaxValue)
                     {
                         txtboxPassword.Text = "";
                     }

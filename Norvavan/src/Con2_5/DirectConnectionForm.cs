@@ -50,7 +50,7 @@ namespace Norvavan.Con2_5
         ///
         private void button1_Click(object sender, EventArgs e)
         {
-            Norvavan.Tools.Language lang = Norvavan.Tools.Language.getInstance();
+            Language lang = Language.getInstance();
             // Set before the address check, so it changes even when the address is rejected. It
             // also prefixes the success message.
             MainForm.conbytebelirle = "CON5";
@@ -79,7 +79,7 @@ namespace Norvavan.Con2_5
             {
                 MessageBox.Show(lang.RM.GetString("connectionStatusInfo0", lang.Culture), lang.RM.GetString("lblError", lang.Culture), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            else if (fs.warningcode != (-1))
+            else if (fs.warningcode != -1)
             {
                 form.login = false;
                 PasswordForm Psform = new PasswordForm(ıpControlTextBox1.Text, form, fs);
@@ -108,7 +108,7 @@ namespace Norvavan.Con2_5
         /// </summary>
         private void SetControlsText()
         {
-            Norvavan.Tools.Language lang = Norvavan.Tools.Language.getInstance();
+            Language lang = Language.getInstance();
             this.Text = lang.RM.GetString("lblDirectConnection", lang.Culture);
             label1.Text = lang.RM.GetString("lblIpAddress", lang.Culture);
             button1.Text = lang.RM.GetString("lblConnect", lang.Culture);

@@ -38,7 +38,7 @@ namespace Norvavan.Con2_5
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            Norvavan.Tools.Language lang = Norvavan.Tools.Language.getInstance();
+            Language lang = Language.getInstance();
             if (passwordControlTextBox1.Password == "")
             {
                 MessageBox.Show(lang.RM.GetString("passwordInfo0", lang.Culture), lang.RM.GetString("lblError", lang.Culture), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -71,7 +71,7 @@ namespace Norvavan.Con2_5
         /// </summary>
         private void SetControlsText()
         {
-            Norvavan.Tools.Language lang = Norvavan.Tools.Language.getInstance();
+            Language lang = Language.getInstance();
             this.Text = lang.RM.GetString("lblPassword", lang.Culture);
             label1.Text = lang.RM.GetString("lblPassword", lang.Culture);
             button1.Text = lang.RM.GetString("lblOk", lang.Culture);
