@@ -245,7 +245,7 @@ namespace Norvavan.Con2_5
                 }
                 else
                 {
-                    gonder[i] = Convert.ToByte(null);
+                    gonder[i] = 0;
                 }
             }
             if (flag)
